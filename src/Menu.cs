@@ -704,6 +704,20 @@ public class Menu : MonoBehaviour
         buttons[3].name = "no_ads";
         buttons[4].name = "shop";
         buttons[5].name = "skins";
+
+        // The clip's events: the header and level slider come back 0.5 s in, input 0.5 s later,
+        // and the main menu's icons replace the game-over ones.
+        yield return new WaitForSeconds(0.5f);
+        home_2();
+
+        for (int i=0; i<5; i++)
+        {
+            if (btns[i] != null) btns[i].SetActive(true);
+            if (btns[i+6] != null) btns[i+6].SetActive(false);
+        }
+
+        yield return new WaitForSeconds(0.5f);
+        home_3();
     }
 
     public void home_2()
