@@ -30,7 +30,7 @@ namespace UnityEngine
 			touching.Clear();
 			loaded = false;
 			frames = steps = 0;
-			Time.time = 0;
+			Time.time = Time.deltaTime = 0;
 			Input.Clear();
 			AudioListener.volume = 1;
 			Together.TGSDK.Reset();
