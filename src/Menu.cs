@@ -271,8 +271,11 @@ public class Menu : MonoBehaviour
                     if (current_btn_col.CompareTag("selectable_1") && current_btn_col.transform.childCount > 0)
                     {
                         current_btn_col.transform.FindChild("circle").localScale -= new Vector3(0.03f, 0.03f, 0);
-                        SpriteRenderer sp_rend = current_btn_col.transform.FindChild("circle").GetComponent<SpriteRenderer>();
-                        sp_rend.color += new Color(0, 0, 0, 0.4f);
+                        if (current_btn_col.name != "play")
+                        {
+                            SpriteRenderer sp_rend = current_btn_col.transform.FindChild("circle").GetComponent<SpriteRenderer>();
+                            sp_rend.color += new Color(0, 0, 0, 0.4f);
+                        }
                     }
 
                     if (current_btn_col.CompareTag("selectable_2"))

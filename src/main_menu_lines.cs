@@ -221,14 +221,14 @@ public class main_menu_lines : MonoBehaviour
 
 	/// <summary>
 	/// Snapping the point back collapses the skin line on the next FixedUpdate. The clips are
-	/// played with speed -1.
+	/// played backward, with speed -1 from their end.
 	/// </summary>
 	public void Reset_Line_To_Skins()
 	{
 		skin_point.position = skin_init;
 		for (int i = 0; i < skins_anim.Length; i++)
 		{
-				skins_anim [i] ["skins_item_rotate"].time = 0;
+				skins_anim [i] ["skins_item_rotate"].time = skins_anim [i] ["skins_item_rotate"].length;
 			skins_anim [i] ["skins_item_rotate"].speed = -1;
 				skins_anim [i].Play ("skins_item_rotate");
 		}

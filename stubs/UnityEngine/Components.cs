@@ -157,6 +157,7 @@ namespace UnityEngine
 	{
 		public float time;
 		public float speed = 1;
+		public float length;
 	}
 
 	public class Canvas : Behaviour
