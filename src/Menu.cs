@@ -654,7 +654,7 @@ public class Menu : MonoBehaviour
             iTween.MoveTo(buttons[i].gameObject, iTween.Hash("position", new Vector3(0, -2.38f, 0), "islocal", true, "time", 2.0f, "easetype", iTween.EaseType.easeOutExpo));
 
         menu_anim.Play("buttons_scaleDown 1");
-        iTween.ValueTo(base.gameObject, iTween.Hash("from", 1, "to", 0, "time", 0.9f, "onupdate", "line_fade_hide", "easetype", iTween.EaseType.linear));
+        iTween.ValueTo(gameObject, iTween.Hash("from", 1, "to", 0, "time", 0.9f, "onupdate", "line_fade_hide", "easetype", iTween.EaseType.linear));
 
         iTween.MoveTo(mask_1_tr.gameObject, iTween.Hash("x", -1.6f, "islocal", true, "time", 0.8f, "easetype", iTween.EaseType.linear));
         iTween.MoveTo(mask_2_tr.gameObject, iTween.Hash("x", 1.6f, "islocal", true, "time", 0.8f, "easetype", iTween.EaseType.linear));
@@ -673,7 +673,7 @@ public class Menu : MonoBehaviour
         yield return new WaitForSeconds(0.01f);
         cam.gameObject.SetActive(false);
 
-        foreach (Transform child in base.transform)
+        foreach (Transform child in transform)
             child.gameObject.SetActive(false);
     }
 
@@ -726,7 +726,7 @@ public class Menu : MonoBehaviour
     public void home_2()
     {
         // Fades the header in from 0 to 1, undoing the transparent header left by Reset.
-        iTween.ValueTo(base.gameObject, iTween.Hash("from", 0, "to", 1, "time", 1f, "onupdate", "header_fade", "easetype", iTween.EaseType.easeOutExpo));
+        iTween.ValueTo(gameObject, iTween.Hash("from", 0, "to", 1, "time", 1f, "onupdate", "header_fade", "easetype", iTween.EaseType.easeOutExpo));
 
         statistics.SetActive(false);
         slider_panel.SetActive(true);
@@ -760,7 +760,7 @@ public class Menu : MonoBehaviour
 
         cam.gameObject.SetActive(false);
 
-        foreach (Transform child in base.transform)
+        foreach (Transform child in transform)
             child.gameObject.SetActive(false);
     }
 
@@ -837,7 +837,7 @@ public class Menu : MonoBehaviour
 
         cam.gameObject.SetActive(false);
 
-        foreach (Transform child in base.transform)
+        foreach (Transform child in transform)
             child.gameObject.SetActive(false);
     }
 
@@ -859,7 +859,7 @@ public class Menu : MonoBehaviour
 
         can_float = true;
 
-        foreach (Transform child in base.transform)
+        foreach (Transform child in transform)
             child.gameObject.SetActive(true);
 
         Reset(false, true, true);
@@ -904,22 +904,22 @@ public class Menu : MonoBehaviour
 
         texts[9].GetComponent<Animation>().Play();
 
-        iTween.ValueTo(base.gameObject, iTween.Hash("from", init_color, "to", Color.red,
+        iTween.ValueTo(gameObject, iTween.Hash("from", init_color, "to", Color.red,
             "time", 0.3f, "onupdate", "color_update"));
 
         yield return new WaitForSeconds(0.3f);
 
-        iTween.ValueTo(base.gameObject, iTween.Hash("from", Color.red, "to", init_color,
+        iTween.ValueTo(gameObject, iTween.Hash("from", Color.red, "to", init_color,
             "time", 0.3f, "onupdate", "color_update"));
 
         yield return new WaitForSeconds(0.3f);
 
-        iTween.ValueTo(base.gameObject, iTween.Hash("from", init_color, "to", Color.red,
+        iTween.ValueTo(gameObject, iTween.Hash("from", init_color, "to", Color.red,
             "time", 0.3f, "onupdate", "color_update"));
 
         yield return new WaitForSeconds(0.3f);
 
-        iTween.ValueTo(base.gameObject, iTween.Hash("from", Color.red, "to", init_color,
+        iTween.ValueTo(gameObject, iTween.Hash("from", Color.red, "to", init_color,
             "time", 0.3f, "onupdate", "color_update"));
 
     }
@@ -976,7 +976,7 @@ public class Menu : MonoBehaviour
     {
         iTween.MoveTo(shop_panel.gameObject, iTween.Hash("y", pos, "islocal", true, "time", 1.0f, "easetype", iTween.EaseType.easeOutExpo));
 
-        iTween.ValueTo(base.gameObject, iTween.Hash("from", 0, "to", blur, "time", 1f, "onupdate", "shop_blure", "easetype", iTween.EaseType.easeOutExpo));
+        iTween.ValueTo(gameObject, iTween.Hash("from", 0, "to", blur, "time", 1f, "onupdate", "shop_blure", "easetype", iTween.EaseType.easeOutExpo));
         // Input is blocked for the 1 s the shop panel and blur take to animate.
         StartCoroutine(ready(1f));
     }
@@ -996,7 +996,7 @@ public class Menu : MonoBehaviour
 
         if (!back)
         {
-            iTween.ValueTo(base.gameObject, iTween.Hash("from", from, "to", to, "time", 0.26f, "onupdate", "skin_scale_move_a", "easetype", iTween.EaseType.easeOutElastic));
+            iTween.ValueTo(gameObject, iTween.Hash("from", from, "to", to, "time", 0.26f, "onupdate", "skin_scale_move_a", "easetype", iTween.EaseType.easeOutElastic));
 
             buttons[3].name = "no_ads";
             buttons[4].name = "shop";
@@ -1011,7 +1011,7 @@ public class Menu : MonoBehaviour
         }
         else
         {
-            iTween.ValueTo(base.gameObject, iTween.Hash("from", from, "to", to, "time", 0.26f, "onupdate", "skin_scale_move_b", "easetype", iTween.EaseType.easeOutElastic));
+            iTween.ValueTo(gameObject, iTween.Hash("from", from, "to", to, "time", 0.26f, "onupdate", "skin_scale_move_b", "easetype", iTween.EaseType.easeOutElastic));
 
             // The game-over names and buttons are restored on the way back only when game over is
             // still on the stack. From the main menu, no_ads and shop remain.
