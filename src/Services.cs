@@ -96,10 +96,8 @@ public class Services : MonoBehaviour
 	/// <returns>The system language.</returns>
 	public static string Get_System_Language()
 	{
-		string lang = "";	
 		// Returns the enum name, such as "English", not an ISO code.
-		lang = Application.systemLanguage.ToString(); 
-		return lang;
+		return Application.systemLanguage.ToString();
 	}
 
 	/// <summary>

@@ -245,17 +245,15 @@ public class main_menu_lines : MonoBehaviour
 		// 41.8879 truncates to 41 points at 2π/40 steps: 40 segments, a full 360°, with the last
 		// point landing on the first.
 		int size = (int) sizeValue;
-		Vector3 pos = new Vector3(0, 0, 0);
 
 		circle.points3.Clear();
 		circle.drawTransform = tr;
 		for (int i = 0; i < size; i++) 
 		{
-			theta += (2.0f * Mathf.PI * 1) / 40;
+			theta += 2.0f * Mathf.PI / 40;
 			float x = radius * Mathf.Cos (theta);
 			float y = radius * Mathf.Sin (theta);
-			pos = new Vector3 (x, y, 0);
-			circle.points3.Add (pos);
+			circle.points3.Add (new Vector3 (x, y, 0));
 			circle.Draw();
 			yield return new WaitForSeconds(step_time);
 		}

@@ -46,18 +46,16 @@ public class sprite_rescale : MonoBehaviour
 		float height = sr.sprite.bounds.size.y;
 
 		float worldScreenHeight = (float)(theCamera.orthographicSize * 2.0);
-		float worldScreenWidth = (float)(worldScreenHeight / Screen.height * Screen.width );
+		float worldScreenWidth = worldScreenHeight / Screen.height * Screen.width;
 
 		if(fitToScreenWidth != 0)
 		{
-			Vector3 xWidth = new Vector3( ((float)(worldScreenWidth / width / fitToScreenWidth) ), theSprite.transform.localScale.y, 1);
-			theSprite.transform.localScale = xWidth;
+			theSprite.transform.localScale = new Vector3(worldScreenWidth / width / fitToScreenWidth, theSprite.transform.localScale.y, 1);
 		}
 
 		if(fitToScreenHeight != 0)
 		{
-			Vector3 yHeight = new Vector3( theSprite.transform.localScale.x, (float)( worldScreenHeight / height / fitToScreenHeight ), 1);
-			theSprite.transform.localScale = yHeight;
+			theSprite.transform.localScale = new Vector3(theSprite.transform.localScale.x, worldScreenHeight / height / fitToScreenHeight, 1);
 		}
 	}
 }
