@@ -96,8 +96,7 @@ public class Menu : MonoBehaviour
 
         current_btn_col = null;
 
-        // Every alternate button from index 1 to 11 starts hidden, so btns needs at least 12
-        // entries.
+        // Buttons 1 to 11 start hidden, so btns needs at least 12 entries.
         for (int i=1; i<12; i++)
         { if (btns[i] != null) btns[i].SetActive(false); }
 
